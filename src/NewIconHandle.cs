@@ -154,9 +154,7 @@ public class NewIconHandle : MonoBehaviour {
 		item1_3CoolTime = 60 - timeNow + startItem1_3CoolTime;
 
 		ads_startItemCoolTime = PlayerPrefs.GetInt ("ads_ItemCoolTime");
-		// The ad cooldown restored here is 600 seconds, while the running coroutine and
-		// UnityAdsHelper use 500.
-		ads_itemCoolTime = 600 - timeNow + ads_startItemCoolTime;
+		ads_itemCoolTime = 500 - timeNow + ads_startItemCoolTime;
 		// A finished ad cooldown is set to 2 so the coroutine still runs once and then re-enables
 		// the button.
 		if (ads_itemCoolTime <= 0) {
@@ -459,8 +457,6 @@ public class NewIconHandle : MonoBehaviour {
 		unityAdshelper.ads_itemInteractable = false;
 		while (ads_itemCoolTime > 0) {
 			yield return new WaitForSeconds (1f);
-			// Uses a 500-second window against the same stamp; at load a leftover over 500 is
-			// still counted from 600.
 			ads_itemCoolTime = 500 - timeNow + ads_startItemCoolTime;
 		}
 		unityAdshelper.ads_itemCoolTimeText.gameObject.SetActive (false);

@@ -95,7 +95,7 @@ public class VoteWindowHandle : MonoBehaviour {
     /// Maps charHandle_a and charHandle_b to appearance index 0..9. a == 4 gives 5 whatever b is,
     /// and b outside 0..2 gets the last option of its group.
     /// </summary>
-    private void SelectChar()
+    public void SelectChar()
     {
         if (charHandle_a <= 1)
         {
