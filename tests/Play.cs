@@ -61,6 +61,7 @@ public abstract class Play : IDisposable
     /// </summary>
     protected static void Elect(int district, int taps)
     {
+        Frame();
         Run("press VoteMenu_" + district + "/myButton", "press VoteWindowHandle/VoteWindow/okButton", "wait 4");
         Run(taps > 0 ? "tap " + taps : "wait 10", "wait 1.5");
     }
