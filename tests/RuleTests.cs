@@ -30,14 +30,17 @@ public class RuleTests : Play
         Assert.Equal((1234567890123, 9876543210987), (level.currentExp, level.sumExp));
     }
 
-    [Theory]
-    [InlineData(2, 2, "MiniGameHandle/MiniGame/result/review")]
-    [InlineData(10, 1, "MiniGameHandle/MiniGame/result/ending")]
-    public void AFirstWinAtDistrict3GivesASecondDiamondAndAt11TheEnding(int district, int diamonds, string shown)
+    [Fact]
+    public void AFirstWinAtDistrict3GivesASecondDiamondAndTheReviewPromptAndAt11TheEnding()
     {
-        (touchGold.gold, charHandle.a, level.sumExp) = (1e6, district, 2000);
-        Elect(district, 600);
-        Assert.Equal((district + 1, diamonds), (charHandle.a, touchGold.diamond));
-        Assert.True(Shown(shown));
+        (touchGold.gold, charHandle.a, level.sumExp) = (1e6, 2, 2000);
+        Elect(2, 600);
+        Assert.Equal((3, 2), (charHandle.a, touchGold.diamond));
+        Assert.Contains("OpenURL market://", Printed("press MiniGameHandle/MiniGame/result/review"));
+        Run("press MiniGameHandle/MiniGame/result/CloseButton");
+        charHandle.a = 10;
+        Elect(10, 600);
+        Assert.Equal((11, 3), (charHandle.a, touchGold.diamond));
+        Assert.True(Shown("MiniGameHandle/MiniGame/result/ending"));
     }
 }
