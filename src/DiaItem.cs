@@ -304,19 +304,23 @@ public class DiaItem : MonoBehaviour
 
     /// <summary>
     /// Saves first, because opening the offer wall can leave the app. It then reads the device's
-    /// ANDROID_ID through JNI and passes it to the plugin. This works only on Android.
+    /// ANDROID_ID through JNI, passes it to the plugin and releases the JNI objects. This runs only
+    /// on Android.
     /// </summary>
     public void Nextapps()
     {
         nih.Save();
 
-        AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            using AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getContentResolver");
-        AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
-        string android_id = secure.CallStatic<string>("getString", context, "android_id");
+            using AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getContentResolver");
+            using AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
+            string android_id = secure.CallStatic<string>("getString", context, "android_id");
 
-        Nas.Plugin.Instance.open(android_id);
+            Nas.Plugin.Instance.open(android_id);
+        }
     }
 }

@@ -464,8 +464,7 @@ public class NewIconHandle : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Creates and shows a top banner every time Start runs; the banner is never hidden or
-	/// destroyed here.
+	/// Creates and shows a top banner every time Start runs; OnDestroy destroys it.
 	/// </summary>
 	public void BannerAds ()
 	{
@@ -475,6 +474,11 @@ public class NewIconHandle : MonoBehaviour {
 		banner_ads.LoadAd (request);
 		banner_ads.Show ();
 
+	}
+
+	void OnDestroy () {
+		if (banner_ads != null)
+			banner_ads.Destroy ();
 	}
 
 }

@@ -40,6 +40,7 @@ public class TouchGold : MonoBehaviour {
 		// 절전모드 사용 안함
 				Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
+		if (Application.platform == RuntimePlatform.Android) {
 						bool cryptMode = false;
 						// nas code
 						AndroidJavaClass up = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
@@ -50,6 +51,7 @@ public class TouchGold : MonoBehaviour {
 						string androidId = secure.CallStatic<string> ("getString", cr, "android_id");
 
 						Nas.Plugin.Instance.init (cryptMode, androidId, _handlerName);
+		}
 	}
 	
 	void Update () {

@@ -24,5 +24,6 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
         public void LoadAd(AdRequest request) { }
         public void Show() { }
+        public void Destroy() { }
     }
 }

@@ -92,12 +92,15 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
         /// <summary>Reachable unless a test says otherwise.</summary>
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool quitRequested;
+        /// <summary>The player stands in for the Android device.</summary>
+        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
         public static void Quit() => quitRequested = true;
     }
@@ -112,8 +115,9 @@ namespace UnityEngine
     /// The device's Java bridge: every object it hands out is another bridge object, and every string
     /// it answers (the android_id) is this machine's id.
     /// </summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
+        public void Dispose() { }
         public T Call<T>(string methodName, params object[] args) => Answer<T>();
         public T GetStatic<T>(string fieldName) => Answer<T>();
         public T CallStatic<T>(string methodName, params object[] args) => Answer<T>();
