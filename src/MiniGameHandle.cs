@@ -42,9 +42,9 @@ public class MiniGameHandle : MonoBehaviour
     public Sprite[] ribbon; //승패 표시 리본 이미지 모음
 
     public GameObject image_2;  //미니게임 창의 이미지 가져오기
-    private GameObject img_2;   //미니게임 창
+    private GameObject miniGameWindow;   //미니게임 창
 
-    MiniGame scp_2;
+    MiniGame miniGame;
 
     void Start()
     {
@@ -53,12 +53,12 @@ public class MiniGameHandle : MonoBehaviour
 
     void Update()
     {
-        if(scp_2 != null)
+        if(miniGame != null)
         {
             // Taps count only after the lead-in has set start and while the window reports a
             // press. Clearing screenPressed below means another press must set it before taps
             // count again.
-            if(scp_2.screenPressed == true && start == true)
+            if(miniGame.screenPressed == true && start == true)
             {
                 foreach(Touch touch in Input.touches)
                 {
@@ -72,41 +72,41 @@ public class MiniGameHandle : MonoBehaviour
                             vote++;
                             sumVote++;
                             touchGold.gold -= costPerTouch;
-                            scp_2.touchCount.text = "touch: " + number.NumberChange_2(sumVote);
+                            miniGame.touchCount.text = "touch: " + number.NumberChange_2(sumVote);
                             // sumVote is reset only in Win and Lose, so this is the running total
                             // for the whole round.
-                            scp_2.costGold.text = "유세 비용:- " + number.NumberChange_2(sumVote*costPerTouch);
+                            miniGame.costGold.text = "유세 비용:- " + number.NumberChange_2(sumVote*costPerTouch);
 
                             // vote_count cycles through 40 taps: the first effect plays on the
                             // 20th tap and the second on the 40th, then the count restarts.
                             if(vote_count == 20)
                             {
                                 StartCoroutine(this.VoteSetActive_1());
-                                source.clip = scp_2.Vote_Sound;
+                                source.clip = miniGame.Vote_Sound;
                                 source.Play();
                             }
                             else if(vote_count == 40)
                             {
                                 StartCoroutine(this.VoteSetActive_2());
-                                source.clip = scp_2.Vote_Sound;
+                                source.clip = miniGame.Vote_Sound;
                                 source.Play();
                                 vote_count = 0;
                             }
                         }
                         else
                         {
-                            scp_2.touchCount.text = "touch: " + sumVote + "\n" + "자금이 부족합니다";
+                            miniGame.touchCount.text = "touch: " + sumVote + "\n" + "자금이 부족합니다";
                         }
                     }
-                    scp_2.screenPressed = false;
+                    miniGame.screenPressed = false;
                 }
             }
-            scp_2.charRating.text = (approvalRating * 100).ToString("F1") + "%";
-            scp_2.rivalRating.text = (rivalApprovalRating * 100).ToString("F1") + "%";
+            miniGame.charRating.text = (approvalRating * 100).ToString("F1") + "%";
+            miniGame.rivalRating.text = (rivalApprovalRating * 100).ToString("F1") + "%";
             // Once the round has started, the two ratings sum to 1, so this is simply
             // approvalRating * 100.
-            scp_2.slider.value = (float)(approvalRating / (approvalRating + rivalApprovalRating)) * 100;
-            scp_2.countDown.text = countDown.ToString("F0") + "초";
+            miniGame.slider.value = (float)(approvalRating / (approvalRating + rivalApprovalRating)) * 100;
+            miniGame.countDown.text = countDown.ToString("F0") + "초";
         }        
     }
     public void DrawMiniGame()//미니게임 창 생성
@@ -119,27 +119,27 @@ public class MiniGameHandle : MonoBehaviour
         // are both 0, the ratings are NaN.
         index = System.Math.Acos((2 * approvalRating) - 1);
 
-        img_2 = Instantiate(image_2) as GameObject;
-        scp_2 = img_2.GetComponent<MiniGame>();
+        miniGameWindow = Instantiate(image_2);
+        miniGame = miniGameWindow.GetComponent<MiniGame>();
 
-        img_2.transform.SetParent(transform);
-        img_2.transform.localScale = new Vector2(1f, 1f);
+        miniGameWindow.transform.SetParent(transform);
+        miniGameWindow.transform.localScale = new Vector2(1f, 1f);
 
-        scp_2.voteName.text = vwh.voteWindows[a].voteName;
-        scp_2.character.sprite = vwh.voteWindows[i].character;
-        scp_2.characterAnimation.runtimeAnimatorController = vwh.voteWindows[i].charAni;
-        scp_2.rival.sprite = vwh.voteWindows[a].rival;
-        scp_2.rivalAnimation.runtimeAnimatorController = vwh.voteWindows[a].rivalAni;
+        miniGame.voteName.text = vwh.voteWindows[a].voteName;
+        miniGame.character.sprite = vwh.voteWindows[i].character;
+        miniGame.characterAnimation.runtimeAnimatorController = vwh.voteWindows[i].charAni;
+        miniGame.rival.sprite = vwh.voteWindows[a].rival;
+        miniGame.rivalAnimation.runtimeAnimatorController = vwh.voteWindows[a].rivalAni;
         
-        scp_2.charRating.text = approvalRating.ToString("F1") + "%";
-        scp_2.rivalRating.text = rivalApprovalRating.ToString("F1") + "%";
+        miniGame.charRating.text = approvalRating.ToString("F1") + "%";
+        miniGame.rivalRating.text = rivalApprovalRating.ToString("F1") + "%";
         // This runs after SetParent, so the search under this object includes the new window.
-        scp_2.slider = GetComponentInChildren<UnityEngine.UI.Slider>();
-        scp_2.slider.value = (float)(approvalRating / (approvalRating + rivalApprovalRating)) * 100;
+        miniGame.slider = GetComponentInChildren<Slider>();
+        miniGame.slider.value = (float)(approvalRating / (approvalRating + rivalApprovalRating)) * 100;
         
-        scp_2.story2Text.text = scp_2.story2String[a];
-        scp_2.story2.gameObject.SetActive(true);
-        scp_2.firstWin.gameObject.SetActive(false);
+        miniGame.story2Text.text = miniGame.story2String[a];
+        miniGame.story2.gameObject.SetActive(true);
+        miniGame.firstWin.gameObject.SetActive(false);
         StartCoroutine(this.PlayMiniGame());
     }
     IEnumerator PlayMiniGame()
@@ -148,24 +148,24 @@ public class MiniGameHandle : MonoBehaviour
         {
             // The loop below counts down from 10 seconds over 20 ticks of 0.5 s.
             countDown = 10;
-            source.clip = scp_2.Vote_before_Sound;
+            source.clip = miniGame.Vote_before_Sound;
             source.Play();
-            scp_2.count.text = "3";
+            miniGame.count.text = "3";
             yield return new WaitForSeconds(1f);
-            scp_2.count.text = "2";
+            miniGame.count.text = "2";
             yield return new WaitForSeconds(1f);
-            scp_2.count.text = "1";
+            miniGame.count.text = "1";
             yield return new WaitForSeconds(1f);
-            scp_2.count.text = "Start";
+            miniGame.count.text = "Start";
             yield return new WaitForSeconds(1f);
-            scp_2.count.gameObject.SetActive(false);
+            miniGame.count.gameObject.SetActive(false);
             start = true;
         }
         while(start == true)
         {
-            scp_2.costGold.gameObject.SetActive(true);
-            scp_2.touchCount.gameObject.SetActive(true);
-            scp_2.countDown.gameObject.SetActive(true);
+            miniGame.costGold.gameObject.SetActive(true);
+            miniGame.touchCount.gameObject.SetActive(true);
+            miniGame.countDown.gameObject.SetActive(true);
             yield return new WaitForSeconds(0.5f);
 
             countDown -= 0.5f;
@@ -206,7 +206,7 @@ public class MiniGameHandle : MonoBehaviour
                 }
                 else
                 {
-                    scp_2.background.GetComponent<Image>().color = standard;
+                    miniGame.background.GetComponent<Image>().color = standard;
                 }
             }
 
@@ -215,7 +215,7 @@ public class MiniGameHandle : MonoBehaviour
             if(count == 20)
             {
                 start = false;
-                scp_2.background.GetComponent<Image>().color = standard;
+                miniGame.background.GetComponent<Image>().color = standard;
             } 
         }
         yield return new WaitForSeconds(1f);
@@ -227,11 +227,11 @@ public class MiniGameHandle : MonoBehaviour
         {
             // The supporter lines are, in order: item effect, touch effect, taps, supporters,
             // approval.
-            scp_2.supporter.text = vwh.sumEffect.ToString("F0") + "\n" + "0" + "\n" + sumVote + "\n" + (vwh.sumVoter[a] * approvalRating).ToString("F0") + "\n" + (approvalRating * 100).ToString("F1") + "%";
+            miniGame.supporter.text = vwh.sumEffect.ToString("F0") + "\n" + "0" + "\n" + sumVote + "\n" + (vwh.sumVoter[a] * approvalRating).ToString("F0") + "\n" + (approvalRating * 100).ToString("F1") + "%";
         }
         else
         {
-            scp_2.supporter.text = vwh.sumEffect.ToString("F0") + "\n" + myTouchEffect.ToString("F0") + "\n" + sumVote + "\n" + (vwh.sumVoter[a] * approvalRating).ToString("F0") + "\n" + (approvalRating * 100).ToString("F1") + "%";
+            miniGame.supporter.text = vwh.sumEffect.ToString("F0") + "\n" + myTouchEffect.ToString("F0") + "\n" + sumVote + "\n" + (vwh.sumVoter[a] * approvalRating).ToString("F0") + "\n" + (approvalRating * 100).ToString("F1") + "%";
         }
 
         // A tie counts as a win, which means any approval of 0.5 or more wins.
@@ -244,88 +244,88 @@ public class MiniGameHandle : MonoBehaviour
             Lose();
         }
         
-        scp_2.countDown.gameObject.SetActive(false);
-        scp_2.story2.gameObject.SetActive(false);
+        miniGame.countDown.gameObject.SetActive(false);
+        miniGame.story2.gameObject.SetActive(false);
     }
 
     IEnumerator ColorYellow()//노란색
     {
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.5f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.5f, 1f);
         yield return new WaitForSeconds(0.05f);
 
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.6f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.6f, 1f);
         yield return new WaitForSeconds(0.05f);
        
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.7f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.7f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.8f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.8f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.9f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.9f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.8f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.8f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.7f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.7f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.6f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.6f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 0.5f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 0.5f, 1f);
         yield return new WaitForSeconds(0.05f);
     }
     IEnumerator ColorRed()//빨간색
     {
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.5f, 0.5f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.5f, 0.5f, 1f);
         yield return new WaitForSeconds(0.05f);
 
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.6f, 0.6f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.6f, 0.6f, 1f);
         yield return new WaitForSeconds(0.05f);
        
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.7f, 0.7f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.7f, 0.7f, 1f);
         yield return new WaitForSeconds(0.05f);
        
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.8f, 0.8f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.8f, 0.8f, 1f);
         yield return new WaitForSeconds(0.05f);
        
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
         yield return new WaitForSeconds(0.05f);
        
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.9f, 0.9f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.9f, 0.9f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.8f, 0.8f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.8f, 0.8f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.7f, 0.7f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.7f, 0.7f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.6f, 0.6f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.6f, 0.6f, 1f);
         yield return new WaitForSeconds(0.05f);
         
-        scp_2.background.GetComponent<Image>().color = new Color(1f, 0.5f, 0.5f, 1f);
+        miniGame.background.GetComponent<Image>().color = new Color(1f, 0.5f, 0.5f, 1f);
         yield return new WaitForSeconds(0.05f);
     }
     
     public void Win() //승리 시  창 띄우기
     {
-        source.clip = scp_2.Win_Sound;
+        source.clip = miniGame.Win_Sound;
         source.Play();
         // Lines: entry cost, per-tap cost, total. The total needs sumVote, so this must run before
         // sumVote is reset below.
-        scp_2.cost.text = "-" + number.NumberChange(vwh.voteWindows[a].cost) + "\n" + "-" + number.NumberChange(vwh.voteWindows[a].costPerTouch) + "\n" + "-" + number.NumberChange((sumVote * vwh.voteWindows[a].costPerTouch) + vwh.voteWindows[a].cost);
-        scp_2.reward.text = number.NumberChange(vwh.voteWindows[a].rewardExp);
-        scp_2.resultText.text = "승리";
-        scp_2.resultRibbon.sprite = ribbon[1];
+        miniGame.cost.text = "-" + number.NumberChange(vwh.voteWindows[a].cost) + "\n" + "-" + number.NumberChange(vwh.voteWindows[a].costPerTouch) + "\n" + "-" + number.NumberChange((sumVote * vwh.voteWindows[a].costPerTouch) + vwh.voteWindows[a].cost);
+        miniGame.reward.text = number.NumberChange(vwh.voteWindows[a].rewardExp);
+        miniGame.resultText.text = "승리";
+        miniGame.resultRibbon.sprite = ribbon[1];
         // Win images sit 10 slots after the loss images for the same i.
-        scp_2.resultChar.sprite = winOrLose[i+10];
-        scp_2.result.gameObject.SetActive(true);
+        miniGame.resultChar.sprite = winOrLose[i+10];
+        miniGame.result.gameObject.SetActive(true);
         level.sumExp += vwh.voteWindows[a].rewardExp;
         level.currentExp += vwh.voteWindows[a].rewardExp;
         sumVote = 0;
@@ -335,15 +335,15 @@ public class MiniGameHandle : MonoBehaviour
         if(charHandle.a == a)
         {
             charHandle.a = a + 1;
-            scp_2.firstWin.gameObject.SetActive(true);
+            miniGame.firstWin.gameObject.SetActive(true);
             touchGold.diamond++;
             if(charHandle.a == 11)
             {
-                scp_2.ending.gameObject.SetActive(true);
+                miniGame.ending.gameObject.SetActive(true);
             }
             else if(charHandle.a == 3)
             {
-                scp_2.review.gameObject.SetActive(true);
+                miniGame.review.gameObject.SetActive(true);
                 touchGold.diamond++;
             }
         }
@@ -352,26 +352,26 @@ public class MiniGameHandle : MonoBehaviour
 
     public void Lose() //패배 시 창 띄우기
     {
-        scp_2.cost.text = "-" + number.NumberChange(vwh.voteWindows[a].cost) + "\n" + "-" + number.NumberChange(vwh.voteWindows[a].costPerTouch) + "\n" + "-" + number.NumberChange((sumVote * vwh.voteWindows[a].costPerTouch) + vwh.voteWindows[a].cost); //사용한 비용 띄우기
-        scp_2.reward.text = "0"; //보상
-        scp_2.resultText.text = "패배"; //결과 띄우기
-        scp_2.resultRibbon.sprite = ribbon[0]; //승패 띄우기
-        scp_2.resultChar.sprite = winOrLose[i]; //캐릭터 얼굴 명암 설정
-        scp_2.result.gameObject.SetActive(true); // 결과창 띄우기
+        miniGame.cost.text = "-" + number.NumberChange(vwh.voteWindows[a].cost) + "\n" + "-" + number.NumberChange(vwh.voteWindows[a].costPerTouch) + "\n" + "-" + number.NumberChange((sumVote * vwh.voteWindows[a].costPerTouch) + vwh.voteWindows[a].cost); //사용한 비용 띄우기
+        miniGame.reward.text = "0"; //보상
+        miniGame.resultText.text = "패배"; //결과 띄우기
+        miniGame.resultRibbon.sprite = ribbon[0]; //승패 띄우기
+        miniGame.resultChar.sprite = winOrLose[i]; //캐릭터 얼굴 명암 설정
+        miniGame.result.gameObject.SetActive(true); // 결과창 띄우기
         sumVote = 0;    //비용 리셋
     }
 
     IEnumerator VoteSetActive_1()
     {
-        scp_2.vote_1.gameObject.SetActive(true);
+        miniGame.vote_1.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.6f);
-        scp_2.vote_1.gameObject.SetActive(false);
+        miniGame.vote_1.gameObject.SetActive(false);
     }
 
     IEnumerator VoteSetActive_2()
     {
-        scp_2.vote_2.gameObject.SetActive(true);
+        miniGame.vote_2.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.6f);
-        scp_2.vote_2.gameObject.SetActive(false);
+        miniGame.vote_2.gameObject.SetActive(false);
     }
 }
