@@ -13,27 +13,26 @@ public class Number : MonoBehaviour {
 		double number1;
 		double number2;
 
-		double originalNumberabs = originalNumber;
 		string stringNumber;
-		if (originalNumberabs >= mul1) {
-			number1 = (int)(originalNumberabs / mul1);
-			number2 = (int)((originalNumberabs - number1 * mul1) / mul2);
+		if (originalNumber >= mul1) {
+			number1 = (int)(originalNumber / mul1);
+			number2 = (int)((originalNumber - number1 * mul1) / mul2);
 			stringNumber = number1 + "경" + number2 + "조";
-		} else if (originalNumberabs < mul1 && originalNumberabs >= mul2) {
-			number1 = (int)(originalNumberabs / mul2);
-			number2 = (int)((originalNumberabs - number1 * mul2) / mul3);
+		} else if (originalNumber < mul1 && originalNumber >= mul2) {
+			number1 = (int)(originalNumber / mul2);
+			number2 = (int)((originalNumber - number1 * mul2) / mul3);
 			stringNumber = number1 + "조" + number2 + "억";
-		} else if (originalNumberabs < mul2 && originalNumberabs >= mul3) {
-			number1 = (int)(originalNumberabs / mul3);
-			number2 = (int)((originalNumberabs - number1 * mul3) / mul4);
+		} else if (originalNumber < mul2 && originalNumber >= mul3) {
+			number1 = (int)(originalNumber / mul3);
+			number2 = (int)((originalNumber - number1 * mul3) / mul4);
 			stringNumber = number1 + "억" + number2 + "만";
-		} else if(originalNumberabs < mul3 && originalNumberabs >= mul4){
-			number1 = (int)(originalNumberabs / mul4);
-			number2 = (int)(originalNumberabs - number1 * mul4);
+		} else if(originalNumber < mul3 && originalNumber >= mul4){
+			number1 = (int)(originalNumber / mul4);
+			number2 = (int)(originalNumber - number1 * mul4);
 			stringNumber = number1 + "만" + number2;
 		} else {
 			// Values below 10000, negatives included, print as a rounded whole number.
-			number1 = originalNumberabs;
+			number1 = originalNumber;
 			stringNumber = number1.ToString ("F0");
 		}
 
@@ -50,22 +49,21 @@ public class Number : MonoBehaviour {
 		double mul4 = 10000;
 		double number1;
 		
-		double originalNumberabs = originalNumber;
 		string stringNumber;
-		if (originalNumberabs >= mul1) {
-			number1 = originalNumberabs / mul1;
+		if (originalNumber >= mul1) {
+			number1 = originalNumber / mul1;
 			stringNumber = number1.ToString ("F1") + "경";
-		} else if (originalNumberabs < mul1 && originalNumberabs >= mul2) {
-			number1 = originalNumberabs / mul2;
+		} else if (originalNumber < mul1 && originalNumber >= mul2) {
+			number1 = originalNumber / mul2;
 			stringNumber = number1.ToString ("F1") + "조";
-		} else if (originalNumberabs < mul2 && originalNumberabs >= mul3) {
-			number1 = originalNumberabs / mul3;
+		} else if (originalNumber < mul2 && originalNumber >= mul3) {
+			number1 = originalNumber / mul3;
 			stringNumber = number1.ToString ("F1") + "억";
-		} else if(originalNumberabs < mul3 && originalNumberabs >= mul4){
-			number1 = originalNumberabs / mul4;
+		} else if(originalNumber < mul3 && originalNumber >= mul4){
+			number1 = originalNumber / mul4;
 			stringNumber = number1.ToString ("F1") + "만";
 		} else {
-			number1 = originalNumberabs;
+			number1 = originalNumber;
 			stringNumber = number1.ToString ("F0");
 		}
 		return stringNumber;
