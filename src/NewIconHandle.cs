@@ -56,12 +56,11 @@ public class NewIconHandle : MonoBehaviour {
 		BannerAds();
 		// Any stored value other than 3, including the 0 returned for a missing key, counts as a
 		// first run.
-		story = (PlayerPrefs.GetInt("story") == 3) ? false : true;
-		int storyI = 3;
+		story = PlayerPrefs.GetInt("story") != 3;
 		if(story){
 			story1.gameObject.SetActive(true);
 			story = false;
-			PlayerPrefs.SetInt("story",storyI);
+			PlayerPrefs.SetInt("story",3);
 
 		}else{
 
@@ -74,24 +73,19 @@ public class NewIconHandle : MonoBehaviour {
 		double mul3 = 100000000;
 		double mul2 = 10000;
 
-		double currentExp = 0;
 		int cE1 = PlayerPrefs.GetInt("currentExp1");
 		int cE2 = PlayerPrefs.GetInt("currentExp2");
 		int cE3 = PlayerPrefs.GetInt("currentExp3");
 		int cE4 = PlayerPrefs.GetInt("currentExp4");
 		// Example: chunks 1234, 5678, 9, 0 rebuild as 1234 + 5678*10000 + 9*100000000 = 956781234.
-		currentExp = cE1 + cE2*mul2 + cE3*mul3 + cE4*mul4;
-		level.currentExp = currentExp;
+		level.currentExp = cE1 + cE2*mul2 + cE3*mul3 + cE4*mul4;
 
-		double sumExp = 0;
 		int sE1 = PlayerPrefs.GetInt("sumExp1");
 		int sE2 = PlayerPrefs.GetInt("sumExp2");
 		int sE3 = PlayerPrefs.GetInt("sumExp3");
 		int sE4 = PlayerPrefs.GetInt("sumExp4");
-		sumExp = sE1 + sE2*mul2 + sE3*mul3 + sE4*mul4;
-		level.sumExp = sumExp;
+		level.sumExp = sE1 + sE2*mul2 + sE3*mul3 + sE4*mul4;
 
-		double gold = 0;
 		int g1 = PlayerPrefs.GetInt ("gold1");
 		int g2 = PlayerPrefs.GetInt ("gold2");
 		int g3 = PlayerPrefs.GetInt ("gold3");
@@ -99,8 +93,7 @@ public class NewIconHandle : MonoBehaviour {
 		int g5 = PlayerPrefs.GetInt ("gold5");
 		// Gold uses a fifth chunk; the value stored for chunk 4 covers 10^12 up to 10^16, which
 		// needs that chunk to stay below 10000.
-		gold = g1 + g2*mul2 + g3*mul3 + g4*mul4 + g5*mul5;
-		touchGold.gold = gold;
+		touchGold.gold = g1 + g2*mul2 + g3*mul3 + g4*mul4 + g5*mul5;
         
 		charHandle.a = PlayerPrefs.GetInt ("charHandle.a");
 		charHandle.b = PlayerPrefs.GetInt ("charHandle.b");
