@@ -93,7 +93,6 @@ public class VoteItem : MonoBehaviour {
         {
             interactable.gameObject.SetActive(true);
             effectText.gameObject.SetActive(false);
-            interactable.gameObject.SetActive(true);
             myButton.interactable = false;
         }
     }
