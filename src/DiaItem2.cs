@@ -44,8 +44,7 @@ public class DiaItem2 : MonoBehaviour
             touchGold.premium2 = premiumEffectGold[count];
             level.premiumEffect = premiumEffectExp[count];
 
-            // Sets the character index before redrawing; changeChar and DrawItem presumably read
-            // charHandle.b.
+            // Sets the character's party before redrawing, as changeChar draws from charHandle.b.
             charHandle.b = charHandle_b;
             charHandle.changeChar();
             charHandle.DrawItem();

@@ -40,7 +40,7 @@ public class MiniGame : MonoBehaviour
     public string[] story2String;
 
     /// <summary>
-    /// Only sets the flag; nothing shown here reads or resets it.
+    /// Only sets the flag; MiniGameHandle reads it and clears it after a touch.
     /// </summary>
     public void CheckFinger()
     {
